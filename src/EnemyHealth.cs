@@ -194,8 +194,7 @@ public class EnemyHealth : MonoBehaviour
 			float offset = -(spreadamount * (numberOfBulletsFired/2));
 			
 			
-			// Uses <=, so numberOfBulletsFired + 1 bullets are spawned.
-			for(int i = 0; i <= numberOfBulletsFired; i++)
+			for(int i = 0; i < numberOfBulletsFired; i++)
 			{
 				Quaternion rot = Quaternion.AngleAxis(offset, playerDirection);
 				offset += spreadamount;
