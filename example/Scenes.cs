@@ -12,17 +12,16 @@ public static class Scenes
 		Engine.AddScene("Game", BuildGame);
 	}
 
-	static readonly string[] UpgradeDescriptions =
+	// Each row's upgrade a point, with what the third and the sixth point of the row add.
+	static readonly string[][] Rows =
 	{
-		"Combo +0.1 s, +50 points", "Combo +0.1 s, +50 points", "Combo +0.1 s, +50 points, time slows with the combo",
-		"Combo +0.1 s, +50 points", "Combo +0.1 s, +50 points", "Combo +0.1 s, +50 points, slow motion after a kill",
-		"Magazine +2, damage +5", "Magazine +2, damage +5", "Magazine +2, damage +5, explosive bullets",
-		"Magazine +2, damage +5", "Magazine +2, damage +5", "Magazine +2, damage +5, bigger explosions",
-		"Health +10, speed +2", "Health +10, speed +2", "Health +10, speed +2, armour: 10% less damage",
-		"Health +10, speed +2", "Health +10, speed +2", "Health +10, speed +2, heal 1 a kill",
-		"Reload -0.1 s, fire rate -0.02 s", "Reload -0.1 s, fire rate -0.02 s", "Reload -0.1 s, fire rate -0.02 s, two bullets",
-		"Reload -0.1 s, fire rate -0.02 s", "Reload -0.1 s, fire rate -0.02 s", "Reload -0.1 s, fire rate -0.02 s, three bullets",
+		new[] { "Combo +0.1 s, +50 points", "time slows with the combo", "slow motion after a kill" },
+		new[] { "Magazine +2, damage +5", "explosive bullets", "bigger explosions" },
+		new[] { "Health +10, speed +2", "armour: 10% less damage", "heal 1 a kill" },
+		new[] { "Reload -0.1 s, fire rate -0.02 s", "two bullets a shot", "three bullets a shot" },
 	};
+	static readonly string[] UpgradeDescriptions = Rows.SelectMany(row => Enumerable.Range(1, 6).Select(point =>
+		row[0] + (point == 3 ? ", " + row[1] : point == 6 ? ", " + row[2] : "") + " (" + point + "/6)")).ToArray();
 
 	static readonly Color[] BackgroundColors = { new Color(0.05f, 0.05f, 0.2f), new Color(0.25f, 0.05f, 0.2f), new Color(0.05f, 0.2f, 0.2f) };
 	static readonly Color[] StarColors = { new Color(1, 1, 0.6f), new Color(0.6f, 1, 1), new Color(1, 0.6f, 1) };
