@@ -55,11 +55,12 @@ public class JobTests
 		Assert.Equal(1, Play.Ship.transform.right.x, 1);
 		GameObject bullet = GameObject.FindGameObjectWithTag("PlayerBullet");
 		Assert.True(Play.Shows("9"));
-		Engine.Step(30 * 9);
+		Engine.Step(90);
+		Assert.True(bullet == null);
+		Engine.Step(180);
 		Assert.True(Play.Shows("Reloading"));
 		LineRenderer aim = Play.Player.GetComponent<LineRenderer>();
 		Assert.True(aim.startColor.r > 0.5f && aim.startColor.g < 0.5f);
-		Assert.True(bullet == null);
 		Input.SetButton("Fire1", false);
 		Engine.Step(120);
 		Assert.True(Play.Shows("10"));
