@@ -142,7 +142,7 @@ namespace UnityEngine
 		public static int height { get; set; } = 1080;
 	}
 
-	public enum RuntimePlatform { LinuxPlayer, WindowsPlayer, OSXPlayer, WindowsWebPlayer, Android, IPhonePlayer }
+	public enum RuntimePlatform { LinuxPlayer, WindowsWebPlayer, Android, IPhonePlayer }
 
 	public static class Application
 	{

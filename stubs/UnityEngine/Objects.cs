@@ -206,8 +206,6 @@ namespace UnityEngine
 			get { return rotation * Vector3.right; }
 			set { rotation = Quaternion.FromToRotation(Vector3.right, value); }
 		}
-		public Vector3 up { get { return rotation * Vector3.up; } }
-		public Vector3 forward { get { return rotation * Vector3.forward; } }
 
 		// Moves along the object's own axes.
 		public void Translate(Vector3 translation) { position += rotation * translation; }

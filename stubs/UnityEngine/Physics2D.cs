@@ -10,8 +10,8 @@ namespace UnityEngine
 	public sealed class Rigidbody2D : Component
 	{
 		public Vector2 velocity;
-		public float mass = 1;
-		public void AddForce(Vector2 force) { velocity = velocity + force * (0.02f / mass); }
+		// A body of mass 1, over a physics step of 0.02 s.
+		public void AddForce(Vector2 force) { velocity = velocity + force * 0.02f; }
 	}
 
 	public class Collider2D : Component
