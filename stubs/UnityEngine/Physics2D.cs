@@ -57,12 +57,13 @@ namespace UnityEngine
 				body.transform.position += (Vector3)body.velocity * Time.deltaTime;
 
 			List<CircleCollider2D> colliders = Colliders();
+			List<Component> bodies = colliders.Select(Body).ToList();
 			var now = new HashSet<(CircleCollider2D, CircleCollider2D)>();
 			for (int i = 0; i < colliders.Count; i++)
 				for (int j = i + 1; j < colliders.Count; j++)
 				{
 					CircleCollider2D a = colliders[i], b = colliders[j];
-					if (Body(a) != Body(b) && ((Vector2)(a.transform.position - b.transform.position)).magnitude < a.worldRadius + b.worldRadius)
+					if (bodies[i] != bodies[j] && ((Vector2)(a.transform.position - b.transform.position)).magnitude < a.worldRadius + b.worldRadius)
 						now.Add((a, b));
 				}
 			var previous = contacts;
