@@ -59,9 +59,10 @@ static class Play
 		Engine.Step();
 	}
 
-	public static EnemyBullet EnemyBulletAt(float x, float y)
+	// A bullet of the normal enemy (kind 0) or of the homing one (kind 1).
+	public static EnemyBullet EnemyBulletAt(float x, float y, int kind = 0)
 	{
-		return Spawn<EnemyBullet>(Spawner.NormalEnemies[0].GetComponent<EnemyHealth>().EnemyBullet, x, y);
+		return Spawn<EnemyBullet>(Spawner.NormalEnemies[kind].GetComponent<EnemyHealth>().EnemyBullet, x, y);
 	}
 
 	// Aims with the mouse at a point of the screen, in pixels from the bottom left, and holds Fire1.

@@ -35,16 +35,16 @@ public class RuleTests
 	}
 
 	[Theory]
-	[InlineData(0, 1, 10)]
-	[InlineData(3, 2, 10)]
-	[InlineData(6, 3, 10)]
-	public void Row_3_fires_more_bullets_a_shot_and_each_uses_a_round(int points, int bullets, int magazine)
+	[InlineData(0, 1)]
+	[InlineData(3, 2)]
+	[InlineData(6, 3)]
+	public void Row_3_fires_more_bullets_a_shot_and_each_uses_a_round(int points, int bullets)
 	{
 		Play.Game(points, Enumerable.Range(18, points).ToArray());
 		Play.FireAt(1900, 540);
 		Engine.Step(31);
 		Assert.Equal(bullets, Play.Count("PlayerBullet"));
-		Assert.True(Play.Shows((magazine - bullets).ToString()));
+		Assert.True(Play.Shows((10 - bullets).ToString()));
 	}
 
 	[Fact]
@@ -94,7 +94,7 @@ public class RuleTests
 	public void Homing_bullets_turn_toward_the_ship()
 	{
 		Play.Game();
-		EnemyBullet homing = Play.Spawn<EnemyBullet>(Play.Spawner.NormalEnemies[1].GetComponent<EnemyHealth>().EnemyBullet, 0, 10);
+		EnemyBullet homing = Play.EnemyBulletAt(0, 10, 1);
 		homing.turnSpeed = 2;
 		homing.moveSpeed = 5;
 		Engine.Step(60);
