@@ -51,10 +51,12 @@ public static class Program
 		}
 	}
 
+	static string Two(float value) { return value.ToString("0.00", CultureInfo.InvariantCulture); }
+
 	// What the last frame drew, the background colour, and each active object.
 	static void PrintScreen()
 	{
-		Console.WriteLine("-- time " + Time.time.ToString("0.00", CultureInfo.InvariantCulture) + " s, time scale " + Time.timeScale.ToString("0.00", CultureInfo.InvariantCulture));
+		Console.WriteLine("-- time " + Two(Time.time) + " s, time scale " + Two(Time.timeScale));
 		foreach (Drawn d in GUI.drawn) Console.WriteLine(d);
 		if (Camera.main != null) Console.WriteLine("background " + Camera.main.backgroundColor);
 		foreach (GameObject o in Engine.Objects)
@@ -63,7 +65,7 @@ public static class Program
 			if (o.GetComponent<LineRenderer>() is LineRenderer aim)
 				line += " aim " + aim.GetPosition(0) + " to " + aim.GetPosition(1) + " colours " + aim.startColor + " to " + aim.endColor;
 			if (o.GetComponent<ParticleSystem>() is ParticleSystem stars)
-				line += " particles colour " + stars.startColor + ", lifetime " + stars.startLifetime.ToString("0.00", CultureInfo.InvariantCulture) + ", size " + stars.startSize.ToString("0.00", CultureInfo.InvariantCulture);
+				line += " particles colour " + stars.startColor + ", lifetime " + Two(stars.startLifetime) + ", size " + Two(stars.startSize);
 			Console.WriteLine(line);
 		}
 	}
