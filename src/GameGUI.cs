@@ -116,6 +116,7 @@ public class GameGUI : MonoBehaviour {
 			
 				if(GUI.Button(new Rect(aspectRatioWidth /2 - 425 , 400, 850, 200), "Restart", GUIskin.FindStyle("MenuButton")))
 				{
+					SaveStats();
 					resetStats();
 					
 					Application.LoadLevel(Application.loadedLevel);
@@ -280,6 +281,7 @@ public class GameGUI : MonoBehaviour {
 			
 			if(GUI.Button(new Rect(aspectRatioWidth /2 - 300 , 400, 600, 200), "Retry", GUIskin.FindStyle("MenuButton")))
 			{
+				SaveStats();
 				resetStats();
 				
 				Application.LoadLevel(Application.loadedLevel);
@@ -287,6 +289,7 @@ public class GameGUI : MonoBehaviour {
 			
 			if(GUI.Button(new Rect(aspectRatioWidth /2 - 550 , 605, 1100, 200), "Main Menu", GUIskin.FindStyle("MenuButton")))
 			{
+				SaveStats();
 				resetStats();
 				Application.LoadLevel("Menu");
 			}

@@ -215,9 +215,13 @@ public class JobTests
 		Play.Click("Resume");
 		Assert.False(Play.Gui.isPaused);
 		Play.Gui.Score = 50;
+		Play.Click("Upgrades");
+		Play.Click(GUI.drawn.First(d => d.style == "UpgradeButton").text);
+		Play.Click("Resume");
 		Play.Click("||");
 		Play.Click("Restart");
 		Assert.Equal(0, Play.Gui.Score);
+		Assert.Equal(23, Play.Gui.AttributePoints);
 		Play.Gui.Score = 70;
 		Play.Click("||");
 		Play.Click("Main Menu");
@@ -229,6 +233,9 @@ public class JobTests
 	public void J13_Game_over_at_no_health_offers_Retry_and_Main_Menu()
 	{
 		Play.Game();
+		Play.Click("Upgrades");
+		Play.Click(GUI.drawn.First(d => d.style == "UpgradeButton").text);
+		Play.Click("Resume");
 		Play.Ship.health = 0;
 		Engine.Step(2);
 		Assert.True(Play.Shows("Game Over"));
@@ -236,10 +243,15 @@ public class JobTests
 		Play.Click("Retry");
 		Assert.Equal(100, Play.Ship.health);
 		Assert.True(Play.Shows("100/100"));
+		Assert.Equal(23, Play.Gui.AttributePoints);
+		Play.Click("Upgrades");
+		Play.Click(GUI.drawn.First(d => d.style == "UpgradeButton").text);
+		Play.Click("Resume");
 		Play.Ship.health = -3;
 		Engine.Step(2);
 		Play.Click("Main Menu");
 		Assert.Equal(0, Application.loadedLevel);
+		Assert.Equal(22, PlayerPrefs.GetInt("AttributePoints", 24));
 	}
 
 	[Fact]
