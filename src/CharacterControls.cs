@@ -181,9 +181,11 @@ public Color AimColor, EndAimColor, ReloadingAimColor, ReloadingEndAimColor;
 		if(Input.GetJoystickNames().Length == 0 && Application.platform == RuntimePlatform.WindowsWebPlayer && inputMessagetimer> 0)
 		{
 		GUI.Label(new Rect(0, screenHeight - 105, screenWidth, 100), "Plays best on a gamepad" , GUIskin.FindStyle("HUDText"));
-		// The timer only counts down while the hint shows. OnGUI can run several times per frame,
-		// so the hint can vanish sooner than 15 seconds.
+		// The timer only counts down while the hint shows, once a frame on the Repaint event.
+		if(Event.current.type == EventType.Repaint)
+		{
 		inputMessagetimer = inputMessagetimer - Time.deltaTime;
+		}
 		}
 		
 		if(!Camera.main.GetComponent<GameGUI>().isPaused && !Camera.main.GetComponent<GameGUI>().gameOver && !Camera.main.GetComponent<GameGUI>().attributePointsOpen)

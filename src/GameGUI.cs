@@ -138,8 +138,11 @@ public class GameGUI : MonoBehaviour {
 				GUI.EndGroup();
 				
 				// Combo timing lives in OnGUI, which can run several times a frame, so the timer
-				// advances by deltaTime per GUI event rather than per frame.
-				timeSinceLastKill += Time.deltaTime;
+				// advances on the one Repaint event of each frame.
+				if(Event.current.type == EventType.Repaint)
+				{
+					timeSinceLastKill += Time.deltaTime;
+				}
 				if (timeSinceLastKill >= comboDuration)
 				{
 					currentCombo = 0;

@@ -50,6 +50,15 @@ namespace UnityEngine
 		}
 	}
 
+	public enum EventType { Repaint }
+
+	// OnGUI is sent once a frame, as that frame's Repaint event.
+	public sealed class Event
+	{
+		public EventType type;
+		public static Event current { get; } = new Event { type = EventType.Repaint };
+	}
+
 	public static class GUI
 	{
 		public static Matrix4x4 matrix = Matrix4x4.identity;
