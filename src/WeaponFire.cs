@@ -79,9 +79,9 @@ public class WeaponFire : MonoBehaviour {
 				}
 				for (int i = 0; i < numberOfBulletsFired; i++)  
 				{
-					// The spread rotates about the world up axis, not the 2D view axis.
-					Quaternion orientation = Quaternion.AngleAxis(Random.Range(-bulletSpread, bulletSpread), Vector3.up);
-					GameObject newBullet = Instantiate(Bullet, transform.position, transform.rotation * orientation) as GameObject;
+					// The spread rotates about the world z axis, the 2D view axis.
+					Quaternion orientation = Quaternion.AngleAxis(Random.Range(-bulletSpread, bulletSpread), Vector3.forward);
+					GameObject newBullet = Instantiate(Bullet, transform.position, orientation * transform.rotation) as GameObject;
 					newBullet.GetComponent<BulletBehavioud>().lifeTime = bulletRange;
 					newBullet.GetComponent<BulletBehavioud>().damage = bulletDamage;
 					newBullet.GetComponent<BulletBehavioud>().explosiveRange = explosiveBulletRange;
