@@ -62,12 +62,7 @@ public Color AimColor, EndAimColor, ReloadingAimColor, ReloadingEndAimColor;
       {
       
       	//Character moves with left joystick
-      	if(leftJoystick.position.x != 0 && leftJoystick.position.y != 0)
-      	{
-      		// Velocity is set only when both axes are nonzero, so a purely horizontal or vertical
-      		// stick keeps the previous velocity.
-      		GetComponent<Rigidbody2D>().velocity = new Vector2(leftJoystick.position.x * moveSpeed, leftJoystick.position.y * moveSpeed);
-      	}
+      	GetComponent<Rigidbody2D>().velocity = new Vector2(leftJoystick.position.x * moveSpeed, leftJoystick.position.y * moveSpeed);
       	
       	//Character aims with right joystick
       	if(rightJoystick.position.x !=0 || rightJoystick.position.y !=0)
