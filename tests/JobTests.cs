@@ -215,9 +215,7 @@ public class JobTests
 		Play.Click("Resume");
 		Assert.False(Play.Gui.isPaused);
 		Play.Gui.Score = 50;
-		Play.Click("Upgrades");
-		Play.Click(GUI.drawn.First(d => d.style == "UpgradeButton").text);
-		Play.Click("Resume");
+		Play.BuyFirstUpgrade();
 		Play.Click("||");
 		Play.Click("Restart");
 		Assert.Equal(0, Play.Gui.Score);
@@ -233,9 +231,7 @@ public class JobTests
 	public void J13_Game_over_at_no_health_offers_Retry_and_Main_Menu()
 	{
 		Play.Game();
-		Play.Click("Upgrades");
-		Play.Click(GUI.drawn.First(d => d.style == "UpgradeButton").text);
-		Play.Click("Resume");
+		Play.BuyFirstUpgrade();
 		Play.Ship.health = 0;
 		Engine.Step(2);
 		Assert.True(Play.Shows("Game Over"));
@@ -244,9 +240,7 @@ public class JobTests
 		Assert.Equal(100, Play.Ship.health);
 		Assert.True(Play.Shows("100/100"));
 		Assert.Equal(23, Play.Gui.AttributePoints);
-		Play.Click("Upgrades");
-		Play.Click(GUI.drawn.First(d => d.style == "UpgradeButton").text);
-		Play.Click("Resume");
+		Play.BuyFirstUpgrade();
 		Play.Ship.health = -3;
 		Engine.Step(2);
 		Play.Click("Main Menu");
@@ -259,9 +253,7 @@ public class JobTests
 	{
 		Play.Game(2);
 		Play.Gui.Score = 300;
-		Play.Click("Upgrades");
-		Play.Click(GUI.drawn.First(d => d.style == "UpgradeButton").text);
-		Play.Click("Resume");
+		Play.BuyFirstUpgrade();
 		Play.Click("||");
 		Play.Click("Main Menu");
 		Play.Menu(keepPrefs: true);

@@ -38,6 +38,14 @@ static class Play
 		Engine.Step(2);
 	}
 
+	// Opens the upgrade grid, buys the first upgrade that is open to buy, and resumes.
+	public static void BuyFirstUpgrade()
+	{
+		Click("Upgrades");
+		Click(GUI.drawn.First(d => d.style == "UpgradeButton").text);
+		Click("Resume");
+	}
+
 	public static bool Shows(string text) { return GUI.drawn.Any(d => d.text == text); }
 	public static GameObject Player { get { return GameObject.Find("Player"); } }
 	public static CharacterControls Ship { get { return Player.GetComponent<CharacterControls>(); } }
