@@ -1,4 +1,4 @@
-// One test a job of the design's list, each playing the example's scenes.
+// One test a job of the game, each playing the example's scenes.
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -6,7 +6,7 @@ using Xunit;
 public class JobTests
 {
 	[Fact]
-	public void J01_Menu_shows_the_title_and_Play_loads_the_game()
+	public void Menu_shows_the_title_and_Play_loads_the_game()
 	{
 		Play.Menu();
 		Assert.True(Play.Shows("Chroma Blitz"));
@@ -17,7 +17,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J02_Menu_ships_wander_and_the_colours_cycle_faster_over_time()
+	public void Menu_ships_wander_and_the_colours_cycle_faster_over_time()
 	{
 		Play.Menu();
 		var ships = Engine.Objects.Where(o => o.name == "ScreenSaverEnemy").ToList();
@@ -30,7 +30,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J03_Keyboard_moves_the_ship_at_capped_speed_on_the_plane_and_screen_and_the_camera_follows()
+	public void Keyboard_moves_the_ship_at_capped_speed_on_the_plane_and_screen_and_the_camera_follows()
 	{
 		Play.Game();
 		Input.SetAxis("Horizontal", 1);
@@ -47,7 +47,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J04_Mouse_aims_and_fires_a_magazine_then_reloads_with_the_aim_line_in_reload_colours()
+	public void Mouse_aims_and_fires_a_magazine_then_reloads_with_the_aim_line_in_reload_colours()
 	{
 		Play.Game();
 		Play.FireAt(1900, 540);
@@ -68,7 +68,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J05_Player_bullets_hit_enemies_meteors_and_enemy_bullets()
+	public void Player_bullets_hit_enemies_meteors_and_enemy_bullets()
 	{
 		Play.Game();
 		EnemyHealth enemy = Play.Spawn<EnemyHealth>(Play.Spawner.NormalEnemies[0], 12, 0);
@@ -88,7 +88,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J06_Enemies_spawn_to_the_cap_with_level_stats_chase_keep_apart_and_fire_rings()
+	public void Enemies_spawn_to_the_cap_with_level_stats_chase_keep_apart_and_fire_rings()
 	{
 		Play.Game(2);
 		Engine.Step(60 * 10);
@@ -113,7 +113,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J07_Enemy_bullets_hit_the_ship_shake_the_camera_and_flash_the_background()
+	public void Enemy_bullets_hit_the_ship_shake_the_camera_and_flash_the_background()
 	{
 		Play.Game();
 		Play.EnemyBulletAt(0, 0).damage = 10;
@@ -125,7 +125,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J08_Meteors_come_from_the_edges_at_the_ship_leave_the_screen_and_hit_on_the_way_out()
+	public void Meteors_come_from_the_edges_at_the_ship_leave_the_screen_and_hit_on_the_way_out()
 	{
 		Play.Game();
 		Engine.Step(65);
@@ -150,7 +150,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J09_Kills_score_with_combo_show_points_and_combo_leave_a_corpse_and_heal()
+	public void Kills_score_with_combo_show_points_and_combo_leave_a_corpse_and_heal()
 	{
 		Play.Game(9, 0, 1, 2, 12, 13, 14, 15, 16, 17);
 		Play.Ship.health = 50;
@@ -163,7 +163,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J10_Score_levels_up_with_text_and_bar_at_100_level_squared_plus_100_up_to_25()
+	public void Score_levels_up_with_text_and_bar_at_100_level_squared_plus_100_up_to_25()
 	{
 		Play.Game();
 		Play.Gui.Score = 100;
@@ -183,7 +183,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J11_Upgrade_grid_spends_points_row_by_row_in_order_with_Reset_and_Resume()
+	public void Upgrade_grid_spends_points_row_by_row_in_order_with_Reset_and_Resume()
 	{
 		Play.Game(1);
 		Play.Click("Upgrades");
@@ -206,7 +206,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J12_Pause_resumes_restarts_and_goes_to_the_menu_saving_the_stats()
+	public void Pause_resumes_restarts_and_goes_to_the_menu_saving_the_stats()
 	{
 		Play.Game();
 		Play.Click("||");
@@ -228,7 +228,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J13_Game_over_at_no_health_offers_Retry_and_Main_Menu()
+	public void Game_over_at_no_health_offers_Retry_and_Main_Menu()
 	{
 		Play.Game();
 		Play.BuyFirstUpgrade();
@@ -249,7 +249,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J14_Stats_and_upgrades_last_from_one_run_to_the_next()
+	public void Stats_and_upgrades_last_from_one_run_to_the_next()
 	{
 		Play.Game(2);
 		Play.Gui.Score = 300;
@@ -265,7 +265,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J15_Background_is_paced_by_health_and_the_stars_change_over_time()
+	public void Background_is_paced_by_health_and_the_stars_change_over_time()
 	{
 		Play.Game();
 		Engine.Step(600);
@@ -280,7 +280,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J16_Row_0_slows_time_with_the_combo_and_after_a_kill()
+	public void Row_0_slows_time_with_the_combo_and_after_a_kill()
 	{
 		Play.Game(6, 0, 1, 2, 3, 4, 5);
 		Play.Kill();
@@ -290,7 +290,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J17_Web_player_hints_at_a_gamepad_and_objects_deactivate_or_go_after_their_time()
+	public void Web_player_hints_at_a_gamepad_and_objects_deactivate_or_go_after_their_time()
 	{
 		Play.Game();
 		Application.platform = RuntimePlatform.WindowsWebPlayer;
