@@ -52,7 +52,7 @@ public class BulletBehavioud : MonoBehaviour {
 			
 			if(other.gameObject.tag =="EnemyBullet")
 			{
-				Destroy (other.transform.gameObject);
+				Destroy (other.gameObject);
 			}
 		
 		

@@ -25,9 +25,7 @@ public class EnemyBullet : MonoBehaviour {
 		
 		if(theType == ProjectileType.homing)
 		{
-		Vector2 targetVector;
-
-		targetVector = new Vector2(Player.transform.position.x - transform.position.x, Player.transform.position.y - transform.position.y);
+		Vector2 targetVector = new Vector2(Player.transform.position.x - transform.position.x, Player.transform.position.y - transform.position.y);
 		
 		// The bullet turns gradually toward the player, and turnSpeed scales how fast it turns.
 		transform.right = Vector3.Slerp(transform.right, new Vector3(targetVector.x, targetVector.y, transform.right.z), Time.deltaTime * turnSpeed);

@@ -202,7 +202,7 @@ public class EnemyHealth : MonoBehaviour
 				GameObject bullet = Instantiate(EnemyBullet, transform.position, Quaternion.identity) as GameObject;
 				
 				bullet.transform.right = playerDirection;
-				bullet.transform.rotation = (bullet.transform.rotation * rot) ;
+				bullet.transform.rotation = bullet.transform.rotation * rot;
 				
 				// Keep bullets usable
 				bullet.GetComponent<EnemyBullet>().lifeTime = bulletLifeTime;

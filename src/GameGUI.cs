@@ -91,7 +91,7 @@ public class GameGUI : MonoBehaviour {
 			UpdateShipUpgrades();
 		}
 		
-		expBarPercentage = (float)Score / ScoreTillNextLevel;
+		expBarPercentage = Score / ScoreTillNextLevel;
 		
 		float aspectRatioWidth = 1920;
 		float aspectRatioHeight = 1080;

@@ -36,8 +36,7 @@ public class Spawner : MonoBehaviour {
 
 		if (meteors.Count < maxAsteroids && asteroidSpawnTimer <= 0f) 
 		{
-			int corner;
-			corner = Random.Range(0, 101);
+			int corner = Random.Range(0, 101);
 
 			float spawnPosX = Random.value;
 			float spawnPosY = Random.value;
@@ -72,8 +71,8 @@ public class Spawner : MonoBehaviour {
 			Vector3 direction = player.transform.position - Meteor.transform.position;
 			// Integer division again: levels 0 to 4 give 1, levels 5 to 9 give 2. The force also
 			// scales with distance to the player, so far meteors are pushed harder.
-			float speedMult = ((Camera.main.GetComponent<GameGUI>().Level + 5)/5);
-			Meteor.rigidbody2D.AddForce((new Vector2(direction.x * 20f * speedMult, direction.y * 20f * speedMult)));
+			float speedMult = (Camera.main.GetComponent<GameGUI>().Level + 5)/5;
+			Meteor.rigidbody2D.AddForce(new Vector2(direction.x * 20f * speedMult, direction.y * 20f * speedMult));
 			asteroidSpawnTimer = 1.0f;
 		}
         // The timer only counts down while it is non-negative, so it settles just below zero until

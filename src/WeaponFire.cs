@@ -25,8 +25,8 @@ public class WeaponFire : MonoBehaviour {
 
 		// These stats are recomputed every frame from the ship points, so a mag size set in the
 		// inspector only affects the first magazine filled in Start.
-		magSize = 10 + Camera.main.GetComponent<GameGUI>().shipPoints[1] * ((2));
-		reloadTime = (2) - (Camera.main.GetComponent<GameGUI>().shipPoints[3] * 0.1f);
+		magSize = 10 + Camera.main.GetComponent<GameGUI>().shipPoints[1] * 2;
+		reloadTime = 2 - (Camera.main.GetComponent<GameGUI>().shipPoints[3] * 0.1f);
 		fireRate = 0.5f - (Camera.main.GetComponent<GameGUI>().shipPoints[3] * 0.02f);
 		bulletDamage = 100 + Camera.main.GetComponent<GameGUI>().shipPoints[1] * 5;
 		fireTimer += Time.deltaTime;
