@@ -4,7 +4,7 @@ public class CameraControls : MonoBehaviour {
 	
 	public GameObject Player;
 	
-	private Quaternion originRotation; 
+	private Quaternion shakeStartRotation; 
 	private Quaternion OriginalRot; 
 	private float shake_decay; 
 	private float shake_intensity;
@@ -26,7 +26,7 @@ public class CameraControls : MonoBehaviour {
 		{
 			// Each quaternion component gets noise around the rotation saved when the shake began.
 			// The result is not normalized.
-			transform.rotation = new Quaternion(originRotation.x + Random.Range(-shake_intensity, shake_intensity) * .2f, originRotation.y + Random.Range(- shake_intensity, shake_intensity) * .2f, originRotation.z + Random.Range(- shake_intensity, shake_intensity)* .2f, originRotation.w + Random.Range(- shake_intensity, shake_intensity)* .2f); 
+			transform.rotation = new Quaternion(shakeStartRotation.x + Random.Range(-shake_intensity, shake_intensity) * .2f, shakeStartRotation.y + Random.Range(- shake_intensity, shake_intensity) * .2f, shakeStartRotation.z + Random.Range(- shake_intensity, shake_intensity)* .2f, shakeStartRotation.w + Random.Range(- shake_intensity, shake_intensity)* .2f); 
 			
 			GetComponent<Vignetting>().chromaticAberration = shake_intensity * 100;
 			// Intensity falls by decay every frame, so Shake(.33f, .01f) lasts about 33 frames
@@ -51,7 +51,7 @@ public class CameraControls : MonoBehaviour {
 		if(!isShaking)
 		{
 		isShaking = true;
-		originRotation = transform.rotation;
+		shakeStartRotation = transform.rotation;
 		shake_intensity = intensity; 
 		shake_decay = decay;
 		}

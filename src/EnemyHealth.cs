@@ -130,24 +130,24 @@ public class EnemyHealth : MonoBehaviour
 		}
 		
 		//If I'm too close, move away from my friends to prevent stacking
-		Vector2 friendAvoidanceDirection	= Vector2.zero;
+		Vector2 friendAlignmentDirection	= Vector2.zero;
 		Vector2 moveAwayFromEnemyDir		= Vector2.zero;
 		for(int i = 0; i < NearbyObjects.Count; i++)
 		{
 			if(NearbyObjects[i] != null)
 			{
-				Vector2 playerDirection		= new Vector2(NearbyObjects[i].transform.position.x - transform.position.x, NearbyObjects[i].transform.position.y - transform.position.y);
-				float magnitude				= playerDirection.magnitude;
+				Vector2 nearbyDirection		= new Vector2(NearbyObjects[i].transform.position.x - transform.position.x, NearbyObjects[i].transform.position.y - transform.position.y);
+				float magnitude				= nearbyDirection.magnitude;
 				// Move away from them
-				moveAwayFromEnemyDir.x		+= playerDirection.x * 25.0f / magnitude ;
-				moveAwayFromEnemyDir.y		+= playerDirection.y * 25.0f / magnitude ;
+				moveAwayFromEnemyDir.x		+= nearbyDirection.x * 25.0f / magnitude ;
+				moveAwayFromEnemyDir.y		+= nearbyDirection.y * 25.0f / magnitude ;
 				
 				// Try to mimic them
 				if(NearbyObjects[i].tag == "Enemy")
 				{
 					
-					friendAvoidanceDirection.x	+= NearbyObjects[i].GetComponent<EnemyHealth>().moveDir.x * Time.deltaTime;
-					friendAvoidanceDirection.y	+= NearbyObjects[i].GetComponent<EnemyHealth>().moveDir.y * Time.deltaTime;
+					friendAlignmentDirection.x	+= NearbyObjects[i].GetComponent<EnemyHealth>().moveDir.x * Time.deltaTime;
+					friendAlignmentDirection.y	+= NearbyObjects[i].GetComponent<EnemyHealth>().moveDir.y * Time.deltaTime;
 				}
 			}
 			else
@@ -172,7 +172,7 @@ public class EnemyHealth : MonoBehaviour
 		}
 		
 		// Actually apply the friend influence
-		moveDir = moveDir - moveAwayFromEnemyDir + friendAvoidanceDirection;
+		moveDir = moveDir - moveAwayFromEnemyDir + friendAlignmentDirection;
 		
 		// velocity is scaled by deltatime, so scale it back down
 		rigidbody2D.velocity = moveDir * Time.deltaTime * 100 * moveSpeed;
