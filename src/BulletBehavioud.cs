@@ -15,10 +15,10 @@ public class BulletBehavioud : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		Vector3 temPos = Camera.main.WorldToViewportPoint(transform.position);
+		Vector3 viewportPos = Camera.main.WorldToViewportPoint(transform.position);
 		// Viewport coordinates run from 0 to 1 across the main camera, so any value outside that
 		// range means the bullet has left the screen.
-		if(temPos.x < 0 || temPos.x > 1 || temPos.y > 1 || temPos.y < 0)
+		if(viewportPos.x < 0 || viewportPos.x > 1 || viewportPos.y > 1 || viewportPos.y < 0)
 		{
 			Destroy(gameObject);	
 		}

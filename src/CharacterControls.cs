@@ -138,18 +138,18 @@ public Color AimColor, EndAimColor, ReloadingAimColor, ReloadingEndAimColor;
       	transform.position = new Vector3(transform.position.x, transform.position.y, 0);
       }
       
-      Vector2 temPos = Camera.main.WorldToViewportPoint(transform.position);
+      Vector2 viewportPos = Camera.main.WorldToViewportPoint(transform.position);
       
 		
       //lock player within the screen
-      if(temPos.x > 1 || temPos.x < 0)
+      if(viewportPos.x > 1 || viewportPos.x < 0)
       {
 		// This runs after input is applied, so while the ship is off screen its x velocity is
 		// cancelled every frame, including any movement back toward the screen.
 		GetComponent<Rigidbody2D>().velocity = new Vector3(0, GetComponent<Rigidbody2D>().velocity.y, 0);
       }
       
-      if(temPos.y > 1 || temPos.y < 0)
+      if(viewportPos.y > 1 || viewportPos.y < 0)
       {
 		 GetComponent<Rigidbody2D>().velocity = new Vector3(GetComponent<Rigidbody2D>().velocity.x, 0, 0);
       }

@@ -17,8 +17,8 @@ public class EnemyBullet : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		Vector3 temPos = Camera.main.WorldToViewportPoint(transform.position);
-		if(temPos.x < 0 || temPos.x > 1 || temPos.y > 1 || temPos.y < 0)
+		Vector3 viewportPos = Camera.main.WorldToViewportPoint(transform.position);
+		if(viewportPos.x < 0 || viewportPos.x > 1 || viewportPos.y > 1 || viewportPos.y < 0)
 		{
 			Destroy(gameObject);	
 		}
