@@ -163,7 +163,7 @@ public Color AimColor, EndAimColor, ReloadingAimColor, ReloadingEndAimColor;
 		float screenWidth = 1920;
 	   float screenHeight = 1080;
 	
-	   // Mathf scale factors
+	   // Scale factors
 	   float widthScale = Screen.width / screenWidth;
 	   float heightScale = Screen.height / screenHeight;
 		

@@ -226,7 +226,7 @@ public class GameGUI : MonoBehaviour {
 						// Upgrade can still be maxed
 						if(x == currentInvestmentDownLines[y] && AttributePoints > 0)
 						{
-							// Unhighlihted
+							// Unhighlighted
 							if(GUI.Button(new Rect( x * (upgradeButtonSize.x + UpgradeButtonSeparation.x) + UpgradeButtonMargin.x  , y * (upgradeButtonSize.y + UpgradeButtonSeparation.y) + UpgradeButtonMargin.y, upgradeButtonSize.x, upgradeButtonSize.y), UpgradeDescriptions[i], GUIskin.FindStyle("UpgradeButton")))
 							{
 								// 24 - AttributePoints is the count already spent, so this fills
